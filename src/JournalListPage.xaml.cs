@@ -6,7 +6,7 @@ public partial class JournalListPage : ContentPage
 {
     private readonly JournalListViewModel _vm;
     public JournalListPage(JournalListViewModel vm)
-    { InitializeComponent(); BindingContext = _vm = vm; }
+    { InitializeComponent(); EntriesView.ItemTemplate = CreateItemTemplate(); BindingContext = _vm = vm; }
     /// <summary>
     /// Runs on every appearance, not only the first, so the list is rebuilt each time the page
     /// returns.
