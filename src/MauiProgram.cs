@@ -12,8 +12,7 @@ public static class MauiProgram
         builder.UseMauiApp<App>();
 
         // FileSystem.AppDataDirectory throws off a device, so the data lives in the user's data folder.
-        var folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-        Directory.CreateDirectory(folder);
+        var folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
         builder.Services.AddSingleton(new LevelUpDatabase(Path.Combine(folder, "levelup.db3")));
         builder.Services.AddSingleton(Share.Default);
 

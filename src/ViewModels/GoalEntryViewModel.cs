@@ -89,8 +89,6 @@ public partial class GoalEntryViewModel : ObservableObject, IQueryAttributable
         LoadRelated();
     }
 
-    // Also runs when the page shows again, so a todo added through "+ Add" appears.
-    [RelayCommand]
     private void LoadRelated()
     {
         ProgressHistory = _database.GetAll<ProgressNote>().Where(n => n.GoalId == _goal.Id)
