@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using LevelUp.Data;
 using LevelUp.Host;
 
@@ -40,6 +41,11 @@ public class Device
 
     public Device Swipe(string text) => Do($"swipe {Number(text)}");
 
-    private string Number(string text) =>
-        Screen.Split('\n').First(line => line.Contains(text) && char.IsDigit(line[0])).Split('.')[0];
+    // The first numbered line from the first line that holds the text: a field's label finds its field.
+    private string Number(string text)
+    {
+        var lines = Screen.Split('\n');
+        return lines.Skip(Array.FindIndex(lines, line => line.Contains(text)))
+            .Select(line => Regex.Match(line, @"^(\d+)\. ").Groups[1].Value).First(number => number != "");
+    }
 }
