@@ -31,7 +31,7 @@ public partial class TodoEntryViewModel : ObservableObject, IQueryAttributable
     public void ApplyQueryAttributes(IDictionary<string, object> query)
     {
         if (query.TryGetValue("goalId", out var goalId))
-            LinkedGoal = AvailableGoals.FirstOrDefault(g => g.Id.ToString() == goalId.ToString());
+            LinkedGoal = AvailableGoals.FirstOrDefault(g => g.Id == int.Parse(goalId.ToString()));
         if (!query.TryGetValue("id", out var id))
             return;
         _todo = _database.Get<TodoItem>(int.Parse(id.ToString()));
