@@ -83,7 +83,6 @@ public partial class TodoEntryViewModel : ObservableObject, IQueryAttributable
         _todo.Notes = Notes;
         _todo.GoalId = LinkedGoal?.Id;
         _todo.DueDate = HasDueDate ? DueDate : null;
-        _todo.IsCompleted = IsCompleted;
         _database.Save(_todo);
         await Shell.Current.GoToAsync("..");
     }
